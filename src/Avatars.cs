@@ -41,7 +41,7 @@ namespace TeldaRen {
       // Each file is fetched at most once at a time; Get returns null until the callback's Notify
       // triggers a repaint.
       if (!loading.Add(file)) return null; // déjà en cours
-      const string cdn = "https://ranking.example/api/ranked/avatar?f=";
+      string cdn = Online.Api + "/avatar?f=";
       System.Threading.ThreadPool.QueueUserWorkItem(delegate {
         byte[] data = null;
         try {

@@ -10,7 +10,7 @@ namespace TeldaRen {
   // Classement mondial en ligne. Jamais bloquant : si ça
   // rame ou coupe, l'onglet en ligne affiche "indisponible" et basta.
   static class Online {
-    public const string Api = "https://ranking.example/api/ranked";
+    public static readonly string Api = Environment.GetEnvironmentVariable("RANKED_API") ?? "https://ranking.example/api/ranked";
 
     public class Row {
       public string Name = "", Avatar = "";
