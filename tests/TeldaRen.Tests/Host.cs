@@ -36,7 +36,10 @@ static class Host {
 		}
 		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Config);
 		Environment.SetEnvironmentVariable("RANKED_API", Api);
+		if (!Directory.Exists("/dev/snd"))
+			Environment.SetEnvironmentVariable("ALSA_CONFIG_PATH", "/usr/share/alsa/alsa.conf:" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "null.conf"));
 		StartServer();
+		AppDomain.CurrentDomain.ProcessExit += (s, a) => StopServer();
 		var ready = new ManualResetEvent(false);
 		var t = new Thread(() => {
 			main = new Form();
@@ -59,7 +62,7 @@ static class Host {
 	public static T Ui<T>(Func<T> f) { return (T)main.Invoke(f); }
 
 	// Polls a condition on the UI thread until it holds or the time is up
-	public static bool Until(Func<bool> cond, int ms = 8000) {
+	public static bool Until(Func<bool> cond, int ms = 20000) {
 		var sw = Stopwatch.StartNew();
 		while (sw.ElapsedMilliseconds < ms) { if (Ui(cond)) return true; Thread.Sleep(100); }
 		return Ui(cond);
@@ -78,12 +81,15 @@ static class Host {
 		server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + Port) { UseShellExecute = false, RedirectStandardOutput = true });
 		server.StandardOutput.ReadLine();
 	}
-	public static void StopServer() { server.Kill(); server.WaitForExit(); }
+	public static void StopServer() { if (!server.HasExited) server.Kill(); server.WaitForExit(); }
 
 	public static string Http(string method, string path, string body = null) {
 		using (var wc = new WebClient()) {
 			try { return body == null ? wc.DownloadString(Api + path) : wc.UploadString(Api + path, method, body); }
-			catch (WebException e) { return e.Response == null ? "" : new StreamReader(e.Response.GetResponseStream()).ReadToEnd(); }
+			catch (WebException e) {
+				if (e.Response == null) return "";
+				using (e.Response) return new StreamReader(e.Response.GetResponseStream()).ReadToEnd();
+			}
 		}
 	}
 

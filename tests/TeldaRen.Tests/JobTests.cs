@@ -187,6 +187,7 @@ public class JobTests {
 		Host.Click(panel, "emblem");
 		Assert.Equal("ranks", Host.Get<string>(panel, "overlay"));
 		Host.Paint(panel);
+		Host.Call(panel, "Close");
 	}
 
 	[Fact]
@@ -224,6 +225,7 @@ public class JobTests {
 		Host.Click(panel, "row" + board[mine].Rank + "Ada Lovelace");
 		Assert.Equal("card", Host.Get<string>(panel, "overlay"));
 		Host.Paint(panel);
+		Host.Call(panel, "Close");
 	}
 
 	[Fact]
