@@ -175,11 +175,14 @@ public class RuleTests {
 		Paste(0);
 		Host.Wiggle(3);
 		if (DateTime.UtcNow.Second > 40) Thread.Sleep((62 - DateTime.UtcNow.Second) * 1000);
-		Host.Ui(() => ((IDictionary)typeof(Tracker).GetField("limits", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear());
-		Assert.Equal(20, Edits(30));
-		Assert.Equal(20, Edits(25));
-		Assert.Equal(20, Edits(25));
-		Assert.Equal(0, Edits(5));
+		Action fresh = () => Host.Ui(() => ((IDictionary)typeof(Tracker).GetField("limits", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear());
+		fresh();
+		try {
+			Assert.Equal(20, Edits(30));
+			Assert.Equal(20, Edits(25));
+			Assert.Equal(20, Edits(25));
+			Assert.Equal(0, Edits(5));
+		} finally { fresh(); }	// the other tests start with this minute's allowance
 	}
 
 	[Fact]
