@@ -15,6 +15,15 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+// Every test runs in one collection that starts the host once and stops the server at the end
+[CollectionDefinition("host")]
+public class HostCollection : ICollectionFixture<HostCollection.Fixture> {
+	public class Fixture : IDisposable {
+		public Fixture() { Host.Start(); }
+		public void Dispose() { Host.StopServer(); }
+	}
+}
+
 // The extension as the host runs it: a data folder of its own, the ranking server stand-in on
 // 127.0.0.1 (RANKED_API), and a UI thread whose main window exists before the module starts.
 static class Host {
@@ -39,7 +48,6 @@ static class Host {
 		if (!Directory.Exists("/dev/snd"))
 			Environment.SetEnvironmentVariable("ALSA_CONFIG_PATH", "/usr/share/alsa/alsa.conf:" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "null.conf"));
 		StartServer();
-		AppDomain.CurrentDomain.ProcessExit += (s, a) => StopServer();
 		var ready = new ManualResetEvent(false);
 		var t = new Thread(() => {
 			main = new Form();

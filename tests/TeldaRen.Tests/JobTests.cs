@@ -10,8 +10,9 @@ using TeldaRen;
 using Xunit;
 
 // One test for each job, through the extension as the host loads it
+[Collection("host")]
 public class JobTests {
-	public JobTests() { Host.Start(); Host.Ui(() => { Game.CurrentProfile.Lang = 0; Game.CurrentProfile.Asked = true; }); }
+	public JobTests() { Host.Ui(() => { Game.CurrentProfile.Lang = 0; Game.CurrentProfile.Asked = true; }); }
 
 	static string ProfileFile { get { return Path.Combine(Game.Root, "profile.json"); } }
 

@@ -12,8 +12,9 @@ using TeldaRen;
 using Xunit;
 
 // The rules and error paths the jobs rest on
+[Collection("host")]
 public class RuleTests {
-	public RuleTests() { Host.Start(); Host.Ui(() => { Game.CurrentProfile.Lang = 0; Game.CurrentProfile.Asked = true; }); }
+	public RuleTests() { Host.Ui(() => { Game.CurrentProfile.Lang = 0; Game.CurrentProfile.Asked = true; }); }
 
 	// Runs on the UI thread with a fresh profile, so no tick interferes, then puts the live one back
 	static void WithProfile(Action<Profile> test) {
