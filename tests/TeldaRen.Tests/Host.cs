@@ -66,6 +66,9 @@ static class Host {
 		ready.WaitOne();
 	}
 
+	// Each test starts in English, with the profile sheet already answered
+	public static void Fresh() { Ui(() => { Game.CurrentProfile.Lang = 0; Game.CurrentProfile.Asked = true; }); }
+
 	public static void Ui(Action a) { main.Invoke(a); }
 	public static T Ui<T>(Func<T> f) { return (T)main.Invoke(f); }
 
@@ -121,7 +124,6 @@ static class Host {
 	}
 
 	static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o); }
-	public static void Set(object o, string name, object v) { o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, v); }
 	public static T Get<T>(object o, string name) { return Ui(() => (T)Field(o, name)); }
 	public static void Call(object o, string name, params object[] args) {
 		Ui(() => o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args));

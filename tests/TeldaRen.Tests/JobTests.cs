@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using ScriptPortal.Vegas;
 using TeldaRen;
@@ -12,7 +11,7 @@ using Xunit;
 // One test for each job, through the extension as the host loads it
 [Collection("host")]
 public class JobTests {
-	public JobTests() { Host.Ui(() => { Game.CurrentProfile.Lang = 0; Game.CurrentProfile.Asked = true; }); }
+	public JobTests() { Host.Fresh(); }
 
 	static string ProfileFile { get { return Path.Combine(Game.Root, "profile.json"); } }
 

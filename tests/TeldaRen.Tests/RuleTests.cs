@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using ScriptPortal.Vegas;
@@ -14,7 +13,7 @@ using Xunit;
 // The rules and error paths the jobs rest on
 [Collection("host")]
 public class RuleTests {
-	public RuleTests() { Host.Ui(() => { Game.CurrentProfile.Lang = 0; Game.CurrentProfile.Asked = true; }); }
+	public RuleTests() { Host.Fresh(); }
 
 	// Runs on the UI thread with a fresh profile, so no tick interferes, then puts the live one back
 	static void WithProfile(Action<Profile> test) {
