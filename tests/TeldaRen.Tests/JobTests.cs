@@ -171,8 +171,8 @@ public class JobTests {
 		// The progress count stands over the right end of the lit segments
 		Color text = Host.Ui(() => UiStyle.Text);
 		using (Bitmap b = Host.Paint(panel)) {
-			Func<int, int> lit = y => Enumerable.Range(0, b.Width).Count(x => b.GetPixel(x, y).ToArgb() == UiStyle.Green.ToArgb());
-			int top = Enumerable.Range(30, b.Height - 40).First(y => Enumerable.Range(y, 6).All(r => lit(r) > 100));
+			int[] lit = Enumerable.Range(0, b.Height).Select(y => Enumerable.Range(0, b.Width).Count(x => b.GetPixel(x, y).ToArgb() == UiStyle.Green.ToArgb())).ToArray();
+			int top = Enumerable.Range(30, b.Height - 40).First(y => Enumerable.Range(y, 6).All(r => lit[r] > 100));
 			int right = Enumerable.Range(0, b.Width).Last(x => b.GetPixel(x, top + 4).ToArgb() == UiStyle.Green.ToArgb());
 			Assert.Contains(Enumerable.Range(top - 22, 14).SelectMany(y => Enumerable.Range(right - 40, 40).Select(x => b.GetPixel(x, y))),
 				c => Math.Abs(c.R - text.R) + Math.Abs(c.G - text.G) + Math.Abs(c.B - text.B) < 60);
