@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Web.Script.Serialization;
-using Microsoft.Win32;
 
 namespace TeldaRen
 {
@@ -12,8 +11,8 @@ namespace TeldaRen
     {
         public static Profile CurrentProfile = new Profile();
 
-        public static event System.Action Changed;
-        public static event System.Action<char, string, string, int> Toast; // glyph, title, text, xp
+        public static event Action Changed;
+        public static event Action<char, string, string, int> Toast; // glyph, title, text, xp
 
         // ------------------------------------------------------------------
         // Persistence
@@ -23,15 +22,15 @@ namespace TeldaRen
         {
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ZALLARIX", "Ranked"); }
         }
-        static string File_ { get { return Path.Combine(Root, "profile.json"); } }
+        static string ProfilePath { get { return Path.Combine(Root, "profile.json"); } }
 
         public static void Load()
         {
             try
             {
-                if (System.IO.File.Exists(File_))
+                if (File.Exists(ProfilePath))
                 {
-                    var p = new JavaScriptSerializer().Deserialize<Profile>(System.IO.File.ReadAllText(File_));
+                    var p = new JavaScriptSerializer().Deserialize<Profile>(File.ReadAllText(ProfilePath));
                     if (p != null) CurrentProfile = p;
                 }
             }
@@ -40,7 +39,7 @@ namespace TeldaRen
                 Log.Write("load " + e.Message);
                 // An unreadable profile is kept aside as .bad, and the in-memory default profile
                 // is used instead. The next save overwrites the original file.
-                try { System.IO.File.Copy(File_, File_ + ".bad", true); } catch { }
+                try { File.Copy(ProfilePath, ProfilePath + ".bad", true); } catch { }
             }
             // Collections are filled in after loading because JSON written by older profiles, or a
             // default Profile, may leave them null. Every counter method dereferences them.
@@ -69,10 +68,10 @@ namespace TeldaRen
                 Directory.CreateDirectory(Root);
                 // The profile is written to a temp file and then swapped in with File.Replace or
                 // File.Move, so a crash mid-write never truncates the existing profile.
-                var tmp = File_ + ".tmp";
-                System.IO.File.WriteAllText(tmp, new JavaScriptSerializer().Serialize(CurrentProfile));
-                if (System.IO.File.Exists(File_)) System.IO.File.Replace(tmp, File_, null);
-                else System.IO.File.Move(tmp, File_);
+                var tmp = ProfilePath + ".tmp";
+                File.WriteAllText(tmp, new JavaScriptSerializer().Serialize(CurrentProfile));
+                if (File.Exists(ProfilePath)) File.Replace(tmp, ProfilePath, null);
+                else File.Move(tmp, ProfilePath);
                 // Dirty is cleared only after a successful swap, so a failed save is retried on
                 // the next call.
                 dirty = false;
