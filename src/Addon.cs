@@ -1,14 +1,9 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Reflection;
-using System.Collections.Generic;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using System.Runtime.CompilerServices;
-using System.Drawing.Text;
 using ScriptPortal.Vegas;
 
 namespace TeldaRen {

@@ -42,7 +42,7 @@ namespace TeldaRen {
       // triggers a repaint.
       if (!loading.Add(file)) return null; // déjà en cours
       string cdn = Online.Api + "/avatar?f=";
-      System.Threading.ThreadPool.QueueUserWorkItem(delegate {
+      ThreadPool.QueueUserWorkItem(delegate {
         byte[] data = null;
         try {
           ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;

@@ -6,7 +6,6 @@ using System.Drawing.Text;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using ScriptPortal.Vegas;
 
 namespace TeldaRen
 {
@@ -17,7 +16,7 @@ namespace TeldaRen
         static readonly Regex NameOk = new Regex(@"^[\p{L}\p{N}_.\- ]{2,20}$");
 
         readonly List<Hit> hits = new List<Hit>();
-        readonly System.Windows.Forms.Timer anim = new System.Windows.Forms.Timer { Interval = 40 };
+        readonly Timer anim = new Timer { Interval = 40 };
         readonly TextBox nameBox = new TextBox();
         readonly Queue<ToastMsg> toasts = new Queue<ToastMsg>();
         readonly HashSet<string> seen = new HashSet<string>();
