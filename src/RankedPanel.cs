@@ -496,11 +496,11 @@ namespace TeldaRen
             if (W > 310 * s)
             {
                 string flame = Game.CurrentStreak + "D";
-                string slab = Localizer.Translate("SÉRIE", "STREAK");
+                string streakLabel = Localizer.Translate("SÉRIE", "STREAK");
                 // The block is sized to the wider of the number and its label, so both right-align
                 // on the same edge.
-                float fw = Math.Max(UiStyle.MeasureWidth(g, flame, UiStyle.HeadingFont(17 * s, true)), UiStyle.MeasureWidth(g, slab, UiStyle.HeadingFont(10 * s, true)));
-                UiStyle.DrawText(g, slab, UiStyle.HeadingFont(10 * s, true), UiStyle.Dim, new RectangleF(right - fw, y + 14 * s, fw, 14 * s), 2);
+                float fw = Math.Max(UiStyle.MeasureWidth(g, flame, UiStyle.HeadingFont(17 * s, true)), UiStyle.MeasureWidth(g, streakLabel, UiStyle.HeadingFont(10 * s, true)));
+                UiStyle.DrawText(g, streakLabel, UiStyle.HeadingFont(10 * s, true), UiStyle.Dim, new RectangleF(right - fw, y + 14 * s, fw, 14 * s), 2);
                 UiStyle.DrawText(g, flame, UiStyle.HeadingFont(17 * s, true), UiStyle.Streak, new RectangleF(right - fw - 10 * s, y + 28 * s, fw + 10 * s, 22 * s), 2);
                 right -= fw + 18 * s;
             }
@@ -516,14 +516,14 @@ namespace TeldaRen
             float tx = avatar.Right + 12 * s;
             string name = p.Name.Length > 0 ? p.Name.ToUpperInvariant() : Localizer.Translate("JOUEUR", "PLAYER");
             Font nf = UiStyle.HeadingFont(15 * s, true);
-            float slash = UiStyle.MeasureWidth(g, "SEASON 1", UiStyle.HeadingFont(10 * s, true));
+            float seasonW = UiStyle.MeasureWidth(g, "SEASON 1", UiStyle.HeadingFont(10 * s, true));
             // The name is clamped to the room left of the XP and streak blocks, and never narrower
             // than 10 px × scale.
             float nw = Math.Max(10 * s, Math.Min(UiStyle.MeasureWidth(g, name, nf) + 2, right - tx));
             UiStyle.DrawText(g, name, nf, UiStyle.Text, new RectangleF(tx, y + 13 * s, nw, 20 * s), 0);
             // The season tag is drawn only when it fits entirely after the name.
-            if (tx + nw + 8 * s + slash < right)
-                UiStyle.DrawText(g, "SEASON 1", UiStyle.HeadingFont(10 * s, true), UiStyle.Teal, new RectangleF(tx + nw + 8 * s, y + 15 * s, slash + 4, 18 * s), 0);
+            if (tx + nw + 8 * s + seasonW < right)
+                UiStyle.DrawText(g, "SEASON 1", UiStyle.HeadingFont(10 * s, true), UiStyle.Teal, new RectangleF(tx + nw + 8 * s, y + 15 * s, seasonW + 4, 18 * s), 0);
 
             UiStyle.DrawText(g, Localizer.Format("Niveau {0}", "Level {0}", Levels.Of(p.Xp)), UiStyle.BodyFont(12 * s, false), UiStyle.Dim, new RectangleF(tx, y + 34 * s, Math.Max(10 * s, right - tx), 18 * s), 0);
 
@@ -537,14 +537,14 @@ namespace TeldaRen
             Rank rank = Ranks.Of(p.Xp);
 
             // ---- Emblème
-            float InS = Math.Min(104 * s, W * .3f);
-            emblemR = new RectangleF(x - 4 * s, y - 4 * s, InS + 8 * s, InS + 26 * s);
-            Art.Emblem(g, rank.Index, new RectangleF(x, y, InS, InS), Pulse, false);
-            UiStyle.DrawText(g, rank.Name, UiStyle.HeadingFont(12.5f * s, true), rank.Color, new RectangleF(x - 10 * s, y + InS + 2 * s, InS + 20 * s, 18 * s), 1);
-            AddHit(new RectangleF(x, y, InS, InS + 20 * s), "emblem", () => Open("ranks"));
+            float emblemSize = Math.Min(104 * s, W * .3f);
+            emblemR = new RectangleF(x - 4 * s, y - 4 * s, emblemSize + 8 * s, emblemSize + 26 * s);
+            Art.Emblem(g, rank.Index, new RectangleF(x, y, emblemSize, emblemSize), Pulse, false);
+            UiStyle.DrawText(g, rank.Name, UiStyle.HeadingFont(12.5f * s, true), rank.Color, new RectangleF(x - 10 * s, y + emblemSize + 2 * s, emblemSize + 20 * s, 18 * s), 1);
+            AddHit(new RectangleF(x, y, emblemSize, emblemSize + 20 * s), "emblem", () => Open("ranks"));
 
             // ---- Ligne 1 : train de session + multiplicateur + état
-            float dx = x + InS + 16 * s, dW = W - InS - 16 * s, cy = y + 6 * s;
+            float dx = x + emblemSize + 16 * s, dW = W - emblemSize - 16 * s, cy = y + 6 * s;
             dotR = new RectangleF(dx - 2 * s, cy - 2 * s, 14 * s, 18 * s);
             Color dot = Tracker.Active ? UiStyle.WithAlpha(UiStyle.Red, (int)(120 + 135 * Pulse)) : UiStyle.Faint;
             using (SolidBrush b = new SolidBrush(dot)) g.FillEllipse(b, dx, cy + 3.5f * s, 8 * s, 8 * s);
@@ -604,7 +604,7 @@ namespace TeldaRen
                 Tip(gg, m, "LEVEL " + lvl, Localizer.Format("{0} XP avant le niveau {1}", "{0} XP to level {1}", Game.N(need - into), lvl + 1),
                            Game.N(into) + " / " + (Game.N(need)) + " XP", UiStyle.Orange, UiStyle.Dim));
             // The band is as tall as the larger of the emblem with its caption and the level row.
-            float bottom = Math.Max(y + InS + 22 * s, cy + 30 * s);
+            float bottom = Math.Max(y + emblemSize + 22 * s, cy + 30 * s);
             sessionR = new RectangleF(x - 6 * s, y - 6 * s, W + 12 * s, bottom - y + 12 * s);
             return bottom;
         }
@@ -996,12 +996,12 @@ namespace TeldaRen
 
             // ---- Défi affiché
             Weekly w0 = week[weekIdx];
-            bool task = Game.CurrentProfile.WeekCleared.Contains(w0.Id);
-            Color tc = task ? UiStyle.Green : UiStyle.Red;
+            bool isCleared = Game.CurrentProfile.WeekCleared.Contains(w0.Id);
+            Color tc = isCleared ? UiStyle.Green : UiStyle.Red;
 
             float pad = 24 * s;
-            RectangleF task0 = new RectangleF(x + pad + 4 * s, y, W - 2 * (pad + 4 * s), 0);
-            float col = task0.Width - 36 * s;
+            RectangleF taskCard = new RectangleF(x + pad + 4 * s, y, W - 2 * (pad + 4 * s), 0);
+            float col = taskCard.Width - 36 * s;
 
             Font f20 = UiStyle.HeadingFont(20 * s, true), f12 = UiStyle.BodyFont(12.5f * s, false);
             string title = w0.Name.ToUpper(CultureInfo.CurrentCulture);
@@ -1009,37 +1009,37 @@ namespace TeldaRen
             float dH = UiStyle.WrapH(g, w0.Desc, f12, col);
             // The card height is the sum of the fixed spacings used further down, so those
             // increments and this sum must change together.
-            task0.Height = 18 * s + 24 * s
+            taskCard.Height = 18 * s + 24 * s
                          + tH + 6 * s + dH + 22 * s + 22 * s + 22 * s + 14 * s + 18 * s + 18 * s;
             for (int r = 4; r >= 1; r--)
-                using (GraphicsPath gp = UiStyle.Round(RectangleF.Inflate(task0, r * 2 * s, r * 2 * s), (10 + r * 2) * s))
+                using (GraphicsPath gp = UiStyle.Round(RectangleF.Inflate(taskCard, r * 2 * s, r * 2 * s), (10 + r * 2) * s))
                 using (Pen glow = new Pen(UiStyle.WithAlpha(tc, 14 + (4 - r) * 12), 2 * s))
                     g.DrawPath(glow, gp);
-            using (GraphicsPath gp = UiStyle.Round(task0, 10 * s))
+            using (GraphicsPath gp = UiStyle.Round(taskCard, 10 * s))
             {
                 using (SolidBrush b = new SolidBrush(UiStyle.Sunken)) g.FillPath(b, gp);
                 using (PathGradientBrush glow = new PathGradientBrush(gp))
                 {
-                    glow.CenterPoint = new PointF(task0.X + task0.Width * .15f, task0.Y);
+                    glow.CenterPoint = new PointF(taskCard.X + taskCard.Width * .15f, taskCard.Y);
                     glow.CenterColor = UiStyle.WithAlpha(tc, 36); glow.SurroundColors = new[] { UiStyle.WithAlpha(tc, 0) };
                     g.FillPath(glow, gp);
                 }
                 using (Pen line = new Pen(tc, 1.4f * s)) g.DrawPath(line, gp);
             }
 
-            float gx = task0.X + 18 * s, gy = task0.Y + 18 * s;
+            float gx = taskCard.X + 18 * s, gy = taskCard.Y + 18 * s;
             int diff = w0.Diff;
             for (int i = 0; i < 4; i++)
                 using (SolidBrush b = new SolidBrush(i < diff ? tc : UiStyle.Line))
                     g.FillEllipse(b, gx + i * 10 * s, gy, 6 * s, 6 * s);
 
-            string badge = task ? Localizer.Translate("VALIDÉ", "CLEARED") : Localizer.Translate("ACTIF", "ACTIVE");
+            string badge = isCleared ? Localizer.Translate("VALIDÉ", "CLEARED") : Localizer.Translate("ACTIF", "ACTIVE");
             Font bf = UiStyle.HeadingFont(10.5f * s, true);
             float bw = UiStyle.MeasureWidth(g, badge, bf) + 30 * s;
-            RectangleF booty = new RectangleF(task0.Right - 18 * s - bw, gy - 4 * s, bw, 22 * s);
-            UiStyle.Box(g, booty, 4 * s, Color.Empty, UiStyle.WithAlpha(tc, 200));
-            UiStyle.Icon(g, task ? '\uE73E' : '\uE7AD', 10 * s, tc, new RectangleF(booty.X + 5 * s, booty.Y, 16 * s, booty.Height));
-            UiStyle.DrawText(g, badge, bf, tc, new RectangleF(booty.X + 22 * s, booty.Y, bw - 24 * s, booty.Height), 0);
+            RectangleF badgeBox = new RectangleF(taskCard.Right - 18 * s - bw, gy - 4 * s, bw, 22 * s);
+            UiStyle.Box(g, badgeBox, 4 * s, Color.Empty, UiStyle.WithAlpha(tc, 200));
+            UiStyle.Icon(g, isCleared ? '\uE73E' : '\uE7AD', 10 * s, tc, new RectangleF(badgeBox.X + 5 * s, badgeBox.Y, 16 * s, badgeBox.Height));
+            UiStyle.DrawText(g, badge, bf, tc, new RectangleF(badgeBox.X + 22 * s, badgeBox.Y, bw - 24 * s, badgeBox.Height), 0);
 
             gy += 24 * s;
             UiStyle.Wrap(g, title, f20, UiStyle.Text, new RectangleF(gx, gy, col, tH + 2f));
@@ -1055,11 +1055,11 @@ namespace TeldaRen
             // One segment per unit of goal, up to 24; larger goals are spread over 24 segments.
             // For example goal 60 with 30 done lights 12.
             int bars = w0.Goal <= 24 ? (int)w0.Goal : 24;
-            float bg = 3 * s, bw2 = (col - (bars - 1) * bg) / bars;
+            float segGap = 3 * s, segW = (col - (bars - 1) * segGap) / bars;
             double full = cur / w0.Goal * bars;
             for (int i = 0; i < bars; i++)
             {
-                RectangleF seg = new RectangleF(gx + i * (bw2 + bg), gy, bw2, 8 * s);
+                RectangleF seg = new RectangleF(gx + i * (segW + segGap), gy, segW, 8 * s);
                 // Fully reached segments are solid, the one partly reached is half-transparent;
                 // the 1e-9 absorbs floating-point error when the fraction lands exactly on a
                 // boundary.
@@ -1073,12 +1073,12 @@ namespace TeldaRen
             UiStyle.DrawText(g, Localizer.Translate("RÉCOMPENSE", "REWARD"), UiStyle.HeadingFont(10.5f * s, true), UiStyle.Dim, new RectangleF(gx, gy, col, 18 * s), 0);
             string rt = "+" + Game.N(w0.Reward) + " XP";
             Font xf = UiStyle.HeadingFont(14 * s, true);
-            float rwr = UiStyle.MeasureWidth(g, rt, xf);
+            float rewardW = UiStyle.MeasureWidth(g, rt, xf);
             UiStyle.DrawText(g, rt, xf, tc, new RectangleF(gx, gy, col, 18 * s), 2);
-            UiStyle.Icon(g, '\uE945', 12 * s, tc, new RectangleF(gx + col - rwr - 20 * s, gy, 16 * s, 18 * s));
+            UiStyle.Icon(g, '\uE945', 12 * s, tc, new RectangleF(gx + col - rewardW - 20 * s, gy, 16 * s, 18 * s));
 
             // Flèches de part et d'autre
-            float ay = task0.Y + task0.Height / 2 - 12 * s;
+            float ay = taskCard.Y + taskCard.Height / 2 - 12 * s;
             RectangleF prev = new RectangleF(x, ay, pad, 24 * s);
             RectangleF next = new RectangleF(x + W - pad, ay, pad, 24 * s);
             UiStyle.Icon(g, '\uE76B', 12 * s, hot == "prev" ? UiStyle.Text : UiStyle.Dim, prev);
@@ -1086,21 +1086,21 @@ namespace TeldaRen
             AddHit(prev, "prev", () => weekIdx = (weekIdx + week.Length - 1) % week.Length);
             AddHit(next, "next", () => weekIdx = (weekIdx + 1) % week.Length);
 
-            y = task0.Bottom + 18 * s;
+            y = taskCard.Bottom + 18 * s;
             using (SolidBrush dot = new SolidBrush(UiStyle.WithAlpha(UiStyle.Red, (int)(140 + 115 * Pulse)))) g.FillEllipse(dot, x + 2 * s, y + 4 * s, 7 * s, 7 * s);
             string earned = " / " + Game.N(tot) + " XP";
             Font ef = UiStyle.BodyFont(11.5f * s, false), sf = UiStyle.BodyFont(11.5f * s, true);
-            float ew = UiStyle.MeasureWidth(g, earned, ef), gw2 = UiStyle.MeasureWidth(g, Game.N(got), sf);
-            float nW = UiStyle.MeasureWidth(g, "Total: ", ef);
-            float need = ew + gw2 + nW;
+            float ew = UiStyle.MeasureWidth(g, earned, ef), gotW = UiStyle.MeasureWidth(g, Game.N(got), sf);
+            float totalW = UiStyle.MeasureWidth(g, "Total: ", ef);
+            float need = ew + gotW + totalW;
             // The total moves to its own line when it will not share the width with the caption.
             bool two = UiStyle.MeasureWidth(g, Localizer.Translate("Progression détectée automatiquement", "Auto-detecting progress"), ef) + 20 * s + need > W;
             UiStyle.DrawText(g, Localizer.Translate("Progression détectée automatiquement", "Auto-detecting progress"), ef, UiStyle.Dim,
                  new RectangleF(x + 14 * s, y, W - 14 * s - (two ? 0 : need + 8 * s), 15 * s), 0);
             float fy = two ? y + 20 * s : y;
             UiStyle.DrawText(g, earned, ef, UiStyle.Dim, new RectangleF(x + W - ew, fy, ew + 2, 15 * s), 0);
-            UiStyle.DrawText(g, Game.N(got), sf, UiStyle.Red, new RectangleF(x + W - ew - gw2, fy, gw2 + 1, 15 * s), 0);
-            UiStyle.DrawText(g, "Total: ", ef, UiStyle.Dim, new RectangleF(x + W - need, fy, nW + 1, 15 * s), 0);
+            UiStyle.DrawText(g, Game.N(got), sf, UiStyle.Red, new RectangleF(x + W - ew - gotW, fy, gotW + 1, 15 * s), 0);
+            UiStyle.DrawText(g, "Total: ", ef, UiStyle.Dim, new RectangleF(x + W - need, fy, totalW + 1, 15 * s), 0);
             return fy + 18 * s;
         }
 
@@ -1334,11 +1334,11 @@ namespace TeldaRen
                 if (cur)
                 {
                     Font bf = UiStyle.HeadingFont(9 * s, true);
-                    string now0 = Localizer.Translate("ACTUEL", "CURRENT");
-                    float bw = UiStyle.MeasureWidth(g, now0, bf) + 12 * s;
+                    string currentLabel = Localizer.Translate("ACTUEL", "CURRENT");
+                    float bw = UiStyle.MeasureWidth(g, currentLabel, bf) + 12 * s;
                     RectangleF badge = new RectangleF(r.Right - bw - 4 * s, r.Y - 7 * s, bw, 15 * s);
                     UiStyle.Box(g, badge, 3 * s, Color.FromArgb(18, 70, 84), UiStyle.Teal);
-                    UiStyle.DrawText(g, now0, bf, Color.FromArgb(160, 236, 248), badge, 1);
+                    UiStyle.DrawText(g, currentLabel, bf, Color.FromArgb(160, 236, 248), badge, 1);
                 }
             }
 
@@ -1370,7 +1370,7 @@ namespace TeldaRen
 
             float H0 = 374 * s;
             RectangleF box = Sheet(g, pad, 320, H0, Color.FromArgb(120, 200, 230));
-            float pad16 = 16 * s, gx = box.X + pad16, gw = box.Width - 32 * s;
+            float gx = box.X + 16 * s, gw = box.Width - 32 * s;
             float y = box.Y + 14 * s;
             UiStyle.DrawText(g, Localizer.Translate("CARTE JOUEUR", "PLAYER CARD"), UiStyle.HeadingFont(12 * s, true), UiStyle.Text, new RectangleF(gx, y, gw - 30 * s, 18 * s), 0);
             CloseX(g, box);
@@ -1491,9 +1491,8 @@ namespace TeldaRen
             float th = UiStyle.WrapH(g, info, f, iw);
 
             Image mine = Avatars.Mine;
-            // Despite its name, hasPhoto reflects being online with a name; it chooses the
-            // Save/Leave labels over Join/Stay offline.
-            bool hasPhoto = Game.CurrentProfile.Online && Game.CurrentProfile.Name.Length > 0;
+            // Online with a name: the buttons read Save and Leave instead of Join and Stay offline.
+            bool joined = Game.CurrentProfile.Online && Game.CurrentProfile.Name.Length > 0;
             List<Btn> left = new List<Btn> { new Btn {
                 Text = mine != null ? Localizer.Translate("Changer la photo", "Change photo") : Localizer.Translate("Ajouter une photo", "Add a photo"),
                 Key = "pick", Click = PickPhoto } };
@@ -1504,9 +1503,9 @@ namespace TeldaRen
                         if (Online.CanSync) Online.Refresh(true);
                     } });
             List<Btn> right = new List<Btn> {
-                new Btn { Text = hasPhoto ? Localizer.Translate("Enregistrer", "Save") : Localizer.Translate("Rejoindre le classement", "Join leaderboard"),
+                new Btn { Text = joined ? Localizer.Translate("Enregistrer", "Save") : Localizer.Translate("Rejoindre le classement", "Join leaderboard"),
                           Key = "dojoin", Primary = true, Click = Join },
-                new Btn { Text = hasPhoto ? Localizer.Translate("Quitter le classement", "Leave leaderboard") : Localizer.Translate("Rester hors ligne", "Stay offline"),
+                new Btn { Text = joined ? Localizer.Translate("Quitter le classement", "Leave leaderboard") : Localizer.Translate("Rester hors ligne", "Stay offline"),
                           Key = "dooff", Click = Offline }
             };
 
@@ -1644,8 +1643,8 @@ namespace TeldaRen
             }
 
             List<Opt> idle = new List<Opt>();
-            int[] ideals = { 5, 10, 30, 60 };
-            foreach (int sec in ideals)
+            int[] idleChoices = { 5, 10, 30, 60 };
+            foreach (int sec in idleChoices)
             {
                 int ii = sec;
                 idle.Add(new Opt { Text = sec < 60 ? sec + " s" : (sec / 60) + " min", On = p.IdleSec == sec, Pick = () => { p.IdleSec = ii; SoundEffects.Play(SoundEffects.SoundCue.Toggle); } });
