@@ -599,10 +599,10 @@ namespace TeldaRen
             if (dx + dW - lx > 150 * s)
                 UiStyle.DrawText(g, Game.N(into) + " / " + Game.N(need) + " XP", UiStyle.HeadingFont(10.5f * s, false), UiStyle.Dim, new RectangleF(lx, cy, dx + dW - lx, 14 * s), 2);
             // into / need is the fraction of the current level done; Bar clamps it to 0..1.
-            Bar(g, new RectangleF(lx, cy + 19 * s, Math.Max(10 * s, dx + dW - lx), 6 * s), (float)into / (float)need, UiStyle.Orange);
+            Bar(g, new RectangleF(lx, cy + 19 * s, Math.Max(10 * s, dx + dW - lx), 6 * s), (float)into / need, UiStyle.Orange);
             AddTip(new RectangleF(dx, cy, dW, 30 * s), "level", (gg, m) =>
                 Tip(gg, m, "LEVEL " + lvl, Localizer.Format("{0} XP avant le niveau {1}", "{0} XP to level {1}", Game.N(need - into), lvl + 1),
-                           Game.N(into) + " / " + (Game.N(need)) + " XP", UiStyle.Orange, UiStyle.Dim));
+                           Game.N(into) + " / " + Game.N(need) + " XP", UiStyle.Orange, UiStyle.Dim));
             // The band is as tall as the larger of the emblem with its caption and the level row.
             float bottom = Math.Max(y + emblemSize + 22 * s, cy + 30 * s);
             sessionR = new RectangleF(x - 6 * s, y - 6 * s, W + 12 * s, bottom - y + 12 * s);
@@ -1140,7 +1140,7 @@ namespace TeldaRen
             double age = (DateTime.Now - toastAt).TotalSeconds;
             // The toast fades in over 0.25 s and out over the last 0.4 s of its 5 s life; for
             // example at age 4.8 the alpha is 0.5.
-            float fade = (float)Math.Max(0, Math.Min(1, Math.Min(age / .25, (5 - age) / .4)));
+            float fade = (float)Math.Max(0, Math.Min(1, Math.Min(age / .25, (ToastLife - age) / .4)));
             // Cubic ease-out: the toast slides up 26 px × scale during its first 0.35 s.
             float ease = (float)(1 - Math.Pow(1 - Math.Min(1, age / .35), 3));
 
@@ -1310,23 +1310,22 @@ namespace TeldaRen
             int cols = W < 300 * s ? 2 : 3;
             float cellW = (cw - (cols - 1) * gap) / cols;
             float cellH = Math.Max(96 * s, cellW * 1.02f);
-            // Assumes Ranks.All holds at least 9 ranks; the ninth is drawn with its own locked
-            // style instead of the veil.
-            int rows = (9 + cols - 1) / cols;
+            // The top rank is drawn with its own locked style instead of the veil.
+            int rows = (Ranks.All.Length + cols - 1) / cols;
             float H0 = 16 * s + rows * cellH + (rows - 1) * gap + 18 * s + 70 * s;
             RectangleF box = Sheet(g, pad, 440, H0, UiStyle.WithAlpha(now.Color, 255));
             CloseX(g, box);
 
             float gx = box.X + 16 * s, gy = box.Y + 16 * s;
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < Ranks.All.Length; i++)
             {
                 Rank rk = Ranks.All[i];
                 RectangleF r = new RectangleF(gx + (i % cols) * (cellW + gap), gy + (i / cols) * (cellH + gap), cellW, cellH);
                 bool cur = rk.Index == now.Index, got = p.Xp >= rk.Xp;
                 UiStyle.Box(g, r, 8 * s, UiStyle.Mix(UiStyle.Card, rk.Color, cur ? .12f : .05f), UiStyle.WithAlpha(rk.Color, cur ? 230 : 70));
                 float es = Math.Min(r.Width * .62f, cellH - 40 * s);
-                Art.Emblem(g, i, new RectangleF(r.X + (r.Width - es) / 2, r.Y + 8 * s, es, es), Pulse, i == 8 && !got);
-                if (!got && i != 8)
+                Art.Emblem(g, i, new RectangleF(r.X + (r.Width - es) / 2, r.Y + 8 * s, es, es), Pulse, i == Ranks.All.Length - 1 && !got);
+                if (!got && i != Ranks.All.Length - 1)
                     using (SolidBrush veil = new SolidBrush(UiStyle.WithAlpha(UiStyle.Card, 70)))
                         g.FillRectangle(veil, r.X + 1, r.Y + 1, r.Width - 2, es + 8 * s);
                 UiStyle.DrawText(g, rk.Name, UiStyle.HeadingFont(12 * s, true), rk.Color, new RectangleF(r.X, r.Y + cellH - 34 * s, r.Width, 16 * s), 1);
