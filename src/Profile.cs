@@ -4,17 +4,14 @@ namespace TeldaRen {
 public class Profile {
 	public string Id = "", Token = "";		// account
 	public string Name = "", Day = "";
-	/// <summary>
-	/// Sound and IdleSec defaults feed the tracker; IdleSec is in seconds and clamped to 5..300
-	/// where used.
-	/// </summary>
 	public int Hue = -1;				// name color, -1 = none
 	public bool Asked;		// the optional profile card has been offered once
 	public bool Online = true;
 	public string Avatar = "";
 	public int AvatarOp = 0;
 	/// <summary>
-	/// Lang -1 means no language chosen.
+	/// Lang -1 means no language chosen. Sound and IdleSec defaults feed the tracker; IdleSec is in
+	/// seconds and clamped to 5..300 where used.
 	/// </summary>
 	public int Lang = -1, Sound = 2, IdleSec = 5;
 	public int Theme;
