@@ -2,7 +2,6 @@
 // line, puts their commands in a Tools menu, and offers a Project menu that changes the stand-in
 // project and raises the events the editor would.
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
