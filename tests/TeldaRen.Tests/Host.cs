@@ -136,7 +136,8 @@ static class Host {
 			var bmp = new Bitmap(p.Width, p.Height);
 			using (var g = Graphics.FromImage(bmp))
 				p.GetType().GetMethod("OnPaint", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(p, new object[] { new PaintEventArgs(g, p.ClientRectangle) });
-			Assert.DoesNotContain("paint ", LogText().Substring(Math.Min(before, LogText().Length)));
+			string log = LogText();
+			Assert.DoesNotContain("paint ", log.Substring(Math.Min(before, log.Length)));
 			return bmp;
 		});
 	}
